@@ -1,0 +1,20 @@
+using Plugin.LogEventSinks;
+using Serilog;
+using Serilog.Configuration;
+using System;
+
+namespace Plugin.Extensions
+{
+	public static class LoggerSinkConfigurationExtensions
+	{
+		/// <summary>
+		/// A null provider renders messages with the current culture.
+		/// </summary>
+		public static LoggerConfiguration IikoSink(
+			this LoggerSinkConfiguration loggerConfiguration,
+			IFormatProvider formatProvider = null)
+		{
+			return loggerConfiguration.Sink(new IikoSink(formatProvider));
+		}
+	}
+}
