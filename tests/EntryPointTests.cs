@@ -68,7 +68,7 @@ namespace Plugin.Tests
 				logger.Error("Error {Value}", 1.5);
 				logger.Information("Information {Value}", 1.5);
 				logger.Warning("Warning {Value}", 1.5);
-				logger.Fatal("Fatal {Value}", 1.5);
+				logger.Fatal(new InvalidOperationException("bang"), "Fatal {Value}", 1.5);
 				logger.Debug("Debug {Value}", 1.5);
 			}
 
@@ -78,7 +78,7 @@ namespace Plugin.Tests
 				"Error: Error 1,5",
 				"Info: Information 1,5",
 				"Warn: Warning 1,5",
-				"Warn: Fatal 1,5",
+				"Error: Fatal 1,5 System.InvalidOperationException: bang",
 				"Warn: Debug 1,5"
 			}, Lines());
 		}

@@ -18,13 +18,13 @@ namespace Plugin.LogEventSinks
 		{
 			var message = logEvent.RenderMessage(_formatProvider);
 
-			// Error events keep their exception; Fatal, Warning, Debug and Verbose all map to
+			// Error and Fatal events keep their exception; Warning, Debug and Verbose all map to
 			// Warn, and Information maps to Info.
-			if (logEvent.Level == LogEventLevel.Error && logEvent.Exception != null)
+			if (logEvent.Level >= LogEventLevel.Error && logEvent.Exception != null)
 			{
 				PluginContext.Log.Error(message, logEvent.Exception);
 			}
-			else if (logEvent.Level == LogEventLevel.Error)
+			else if (logEvent.Level >= LogEventLevel.Error)
 			{
 				PluginContext.Log.Error(message);
 			}
